@@ -1,0 +1,28 @@
+namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
+{
+    /// <summary>
+    /// Mutation detection result.
+    /// </summary>
+    public enum MutationSiteResultFlag
+    {
+        /// <summary>
+        /// No result.
+        /// </summary>
+        None,
+
+        /// <summary>
+        /// Wild type result.
+        /// </summary>
+        WildType,
+
+        /// <summary>
+        /// Mutant result.
+        /// </summary>
+        Mutant,
+
+        /// <summary>
+        /// Potential mutation result.
+        /// </summary>
+        PotentialMutation
+    }
+}
