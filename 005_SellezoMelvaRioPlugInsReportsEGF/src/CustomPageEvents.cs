@@ -122,7 +122,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                 // This template holds the total page count, which is only known at close. Every
                 // page references the same template, so one write at close fills all footers.
                 totalPagesTemplate = cb.CreateTemplate(50, 50);
-                logo = iTextSharp.text.Image.GetInstance(Resources.RalsatraLogo, System.Drawing.Imaging.ImageFormat.Jpeg);
+                logo = EGFRReport.GetPdfImage(Resources.RalsatraLogo, System.Drawing.Imaging.ImageFormat.Jpeg);
                 // The logo is scaled to fit within 80 by 70 points, keeping its aspect ratio.
                 // Position (500, 770) is in points from the bottom-left corner of the page.
                 logo.ScaleToFit(80f, 70f);

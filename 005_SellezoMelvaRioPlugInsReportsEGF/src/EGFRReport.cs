@@ -20,7 +20,6 @@ using Sellezo.MelvaRio.PlugIns.Analysis.EGFR;
 using Sellezo.MelvaRio.PlugIns.Analysis.Utils;
 using Sellezo.MelvaRio.PlugIns.Analysis;
 using Sellezo.MelvaRio.PlugIns.Reports.EGFR.Properties;
-using Sellezo.MelvaRio.PlugIns.Reports.Utils;
 using Sellezo.MelvaRio.Utils;
 using Sellezo.MelvaRio.PlugIns;
 using Sellezo.MelvaRio.Analysis.Structures;
@@ -106,7 +105,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
             Version = GetPlugInVersion();
         }
 
-        protected iTextSharp.text.Color ApplicationColor { get; set; }
+        protected iTextSharp.text.BaseColor ApplicationColor { get; set; }
 
         /// <summary>
         /// Initialize an EGFRReport
@@ -115,7 +114,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
         public EGFRReport(IEGFRAssaySetupProvider setup, System.Drawing.Bitmap assayPicture)
         {
             // Initialize colors and fonts
-            ApplicationColor = new iTextSharp.text.Color(27,48,103);
+            ApplicationColor = new iTextSharp.text.BaseColor(27,48,103);
             textFont_6 = FontFactory.GetFont("Times", 6, Font.NORMAL);
             textFont_6_italics = FontFactory.GetFont("Times", 6, Font.ITALIC);
             textFont_8 = FontFactory.GetFont("Times", 8, Font.NORMAL);
@@ -257,12 +256,12 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                     try
                     {
                         document.Add(new Phrase(8, Description, headerTextFont));
-                        document.Add(new Phrase(10, Chunk.NEWLINE));
+                        document.Add(new Phrase(10, Chunk.Newline));
 
                         AddOnlyValidWithRalsatraKitsMessage(document, "", textFont_6, textFont_6_italics);
 
-                        document.Add(Chunk.NEWLINE);
-                        document.Add(Chunk.NEWLINE);
+                        document.Add(Chunk.Newline);
+                        document.Add(Chunk.Newline);
 
                         // Add run info
                         document.Add(GetTextTable("Run Info", titleTextFont));
@@ -299,16 +298,16 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                         histogram.Margin = new System.Windows.Forms.Padding(3);
 
                         // Assay setup picture
-                        document.Add(Chunk.NEWLINE);
-                        document.Add(Chunk.NEWLINE);
+                        document.Add(Chunk.Newline);
+                        document.Add(Chunk.Newline);
                         document.Add(new Phrase("Assay Setup", titleTextFont));
-                        document.Add(Chunk.NEWLINE);
+                        document.Add(Chunk.Newline);
 
                         // The picture is optional. ScaleToFit keeps its aspect ratio within 400 x
                         // 50 points.
                         if (AssayPicture != null)
                         {
-                            iTextSharp.text.Image imageAssaySetup = iTextSharp.text.Image.GetInstance(AssayPicture, System.Drawing.Imaging.ImageFormat.Jpeg);
+                            iTextSharp.text.Image imageAssaySetup = GetPdfImage(AssayPicture, System.Drawing.Imaging.ImageFormat.Jpeg);
                             imageAssaySetup.ScaleToFit(400, 50);
                             document.Add(imageAssaySetup);
                         }
@@ -334,7 +333,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                         }
                         
                         document.Add(new Phrase("Detailed Results", titleTextFont));
-                        document.Add(Chunk.NEWLINE);
+                        document.Add(Chunk.Newline);
 
                         AddDetailedResults(run, document, analysisResults, pyrogram, histogram, writer);
                     }
@@ -540,7 +539,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
 
         protected void AddOverviewResult(IRunData run, Color headerColor, Document document, Dictionary<int, IEGFRAnalysisMethodResult> analysisResults)
         {
-            iTextSharp.text.Image errorImage = iTextSharp.text.Image.GetInstance(Resources.Warning, System.Drawing.Imaging.ImageFormat.Png);
+            iTextSharp.text.Image errorImage = GetPdfImage(Resources.Warning, System.Drawing.Imaging.ImageFormat.Png);
             errorImage.ScaleToFit(12, 12);
 
             // codonChange and aminoAcid are true when the setup has no such map. A column is shown
@@ -639,8 +638,8 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                     {
                         backgroundColor = GetBackgroundColor(mutationSiteAnalysisResult);
 
-                        wellCell.BackgroundColor = new iTextSharp.text.Color(backgroundColor);
-                        sampleIDCell.BackgroundColor = new iTextSharp.text.Color(backgroundColor);
+                        wellCell.BackgroundColor = new iTextSharp.text.BaseColor(backgroundColor.ToArgb());
+                        sampleIDCell.BackgroundColor = new iTextSharp.text.BaseColor(backgroundColor.ToArgb());
 
                         wellCell = GetCell(PlateFormat.WellName(PlateFormats.Plate384PolarityReversed, wellNr), backgroundColor, textFont_8);
                         sampleIDCell = GetCell(run.GetWellInfoSampleNote(wellNr), backgroundColor, textFont_8);
@@ -883,15 +882,15 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
 
                 // Pyrogram            
                 AddPyrogram(run, result, document, wellNr, pyrogram);
-                document.Add(Chunk.NEWLINE);
+                document.Add(Chunk.Newline);
                 
                 AddResultTables(document, result);            
 
                 // Horizontal line that separes each well
                 Paragraph lineP = new Paragraph("");
                 lineP.Add(new Chunk("_____________________________________________________________________________"));
-                lineP.Add(Chunk.NEWLINE);
-                lineP.Add(Chunk.NEWLINE);                
+                lineP.Add(Chunk.Newline);
+                lineP.Add(Chunk.Newline);                
                 document.Add(lineP);
 
                 // Counts the well just drawn, so the next well's "pre" counts include it.
@@ -919,7 +918,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
             {
                 string dispensationOrder = AssaySetup.DispensationOrder;
                 document.Add(new Phrase(title, font));
-                document.Add(Chunk.NEWLINE);
+                document.Add(Chunk.Newline);
                 histogram.Clear();
                 histogram.Title = "";
   
@@ -946,7 +945,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                 System.IO.MemoryStream histogramStream = histogram.GetImageStream(1000, 200);
                 histogramStream.Position = 0;
                 System.Drawing.Image histogramImage = System.Drawing.Image.FromStream(histogramStream);
-                iTextSharp.text.Image histogramIronText = iTextSharp.text.Image.GetInstance(histogramImage, System.Drawing.Imaging.ImageFormat.Png);
+                iTextSharp.text.Image histogramIronText = GetPdfImage(histogramImage, System.Drawing.Imaging.ImageFormat.Png);
                 // The 400 x 80 box has the same 5:1 ratio as the 1000 x 200 render, so the whole
                 // box is filled.
                 histogramIronText.ScaleToFit(400, 80);
@@ -968,7 +967,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                     SequenceRegion region = EGFRUtils.GetRegionIncludingSite(0, theoreticalHistogram);
 
                     document.Add(new Phrase(title, font));
-                    document.Add(Chunk.NEWLINE);
+                    document.Add(Chunk.Newline);
                     histogram.Clear();
                     histogram.Title = "";
 
@@ -1046,7 +1045,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                     System.IO.MemoryStream histogramStream = histogram.GetImageStream(1000, 200);
                     histogramStream.Position = 0;
                     System.Drawing.Image histogramImage = System.Drawing.Image.FromStream(histogramStream);
-                    iTextSharp.text.Image histogramIronText = iTextSharp.text.Image.GetInstance(histogramImage, System.Drawing.Imaging.ImageFormat.Png);
+                    iTextSharp.text.Image histogramIronText = GetPdfImage(histogramImage, System.Drawing.Imaging.ImageFormat.Png);
                     histogramIronText.ScaleToFit(plotLength, plotHeight);
                     document.Add(histogramIronText);
                 }
@@ -1149,7 +1148,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
             stream.Position = 0;
             System.Drawing.Image pyrogramImage = System.Drawing.Image.FromStream(stream);
             
-            iTextSharp.text.Image pyrogramIronText = iTextSharp.text.Image.GetInstance(pyrogramImage, System.Drawing.Imaging.ImageFormat.Png);
+            iTextSharp.text.Image pyrogramIronText = GetPdfImage(pyrogramImage, System.Drawing.Imaging.ImageFormat.Png);
             pyrogramIronText.ScaleToFit(plotLength, plotHeight);
             document.Add(pyrogramIronText);
         }
@@ -1461,7 +1460,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
             {
                 if (isFirst)
                 {
-                    warningP.Add(Chunk.NEWLINE);
+                    warningP.Add(Chunk.Newline);
                 }
                 warningP.Add(new Chunk(warning.Message, textFont_8));
                 isFirst = true;
@@ -1478,16 +1477,16 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
             wellInfoP.KeepTogether = true;
             wellInfoP.Leading = 10;
             wellInfoP.Add(new Chunk("Well: " + PlateFormat.WellName(PlateFormats.Plate384PolarityReversed, wellID), textFont_10_bold));
-            wellInfoP.Add(Chunk.NEWLINE);
+            wellInfoP.Add(Chunk.Newline);
             wellInfoP.Add(new Chunk("Assay: " + run.GetWellSetupName(wellID), textFont_10));
-            wellInfoP.Add(Chunk.NEWLINE);
+            wellInfoP.Add(Chunk.Newline);
             wellInfoP.Add(new Chunk("Sample ID: " + run.GetWellInfoSampleNote(wellID), textFont_10));
-            wellInfoP.Add(Chunk.NEWLINE);
+            wellInfoP.Add(Chunk.Newline);
             String note = run.GetWellInfoNote(wellID);
             if (!String.IsNullOrEmpty(note))
             {
                 wellInfoP.Add(new Chunk("Note: " + note, textFont_10));
-                wellInfoP.Add(Chunk.NEWLINE);
+                wellInfoP.Add(Chunk.Newline);
             }
 
             return wellInfoP;
@@ -1496,14 +1495,14 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
         private PdfPCell GetCell(Color color)
         {
             PdfPCell cell = new PdfPCell();
-            cell.BackgroundColor = new iTextSharp.text.Color(color);
+            cell.BackgroundColor = new iTextSharp.text.BaseColor(color.ToArgb());
             return cell;
         }
 
         private PdfPCell GetCell(iTextSharp.text.Image image, Color color)
         {
             PdfPCell imageCell = new PdfPCell(image);
-            imageCell.BackgroundColor = new iTextSharp.text.Color(color);
+            imageCell.BackgroundColor = new iTextSharp.text.BaseColor(color.ToArgb());
             imageCell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
             imageCell.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
             return imageCell;
@@ -1517,7 +1516,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
         private PdfPCell GetCell(string text, Color color, Font font, int colSpan)
         {
             PdfPCell cell = new PdfPCell(new Phrase(text, font));
-            cell.BackgroundColor = new iTextSharp.text.Color(color);
+            cell.BackgroundColor = new iTextSharp.text.BaseColor(color.ToArgb());
             cell.Colspan = colSpan;
             return cell;
         }
@@ -1622,6 +1621,21 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                 }
             }
             return correctVersion;
+        }
+
+        /// <summary>
+        /// Converts a picture to a PDF image: the picture is saved in the given format and read
+        /// back by iTextSharp.
+        /// </summary>
+        /// <param name="image">The picture</param>
+        /// <param name="format">The format the picture is stored in</param>
+        internal static iTextSharp.text.Image GetPdfImage(System.Drawing.Image image, System.Drawing.Imaging.ImageFormat format)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                image.Save(stream, format);
+                return iTextSharp.text.Image.GetInstance(stream.ToArray());
+            }
         }
 
         protected bool CompareVersions(Version v1, Version v2)

@@ -13,6 +13,26 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.Utils
         /// <summary>
         /// Frequency.
         /// </summary>
-        FREQUENCY
+        FREQUENCY,
+
+        /// <summary>
+        /// Intended sample.
+        /// </summary>
+        IntendedSample,
+
+        /// <summary>
+        /// Well index.
+        /// </summary>
+        WellIndex,
+
+        /// <summary>
+        /// Sample ID.
+        /// </summary>
+        SampleID,
+
+        /// <summary>
+        /// Mutation code.
+        /// </summary>
+        MutationCode
     }
 }

@@ -23,6 +23,11 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
         /// <summary>
         /// Potential mutation result.
         /// </summary>
-        PotentialMutation
+        PotentialMutation,
+
+        /// <summary>
+        /// Mutation result, the name the report uses for <see cref="Mutant"/>.
+        /// </summary>
+        Mutation = Mutant
     }
 }

@@ -1,0 +1,46 @@
+using System;
+using System.Collections;
+using System.Configuration.Install;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using PyroMark.EGFRInstallCA;
+using Xunit;
+
+namespace Sellezo.MelvaRio.PlugIns.Tests
+{
+    public class InstallerTests
+    {
+        [Fact]
+        public void InstallAndUninstallAreRefusedOnlyWhileTheApplicationRuns()
+        {
+            string processName = (string)typeof(CustomAction)
+                .GetField("PyroMarkProcessName", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            CustomAction action = new CustomAction();
+
+            action.Install(new Hashtable());
+            action.Uninstall(new Hashtable());
+
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string program = Path.Combine(folder, processName);
+            File.Copy("/bin/sleep", program);
+            using (Process running = Process.Start(new ProcessStartInfo(program, "60") { UseShellExecute = false }))
+            {
+                try
+                {
+                    InstallException install = Assert.Throws<InstallException>(() => action.Install(new Hashtable()));
+                    Assert.Contains(processName, install.Message);
+                    InstallException uninstall = Assert.Throws<InstallException>(() => action.Uninstall(new Hashtable()));
+                    Assert.Contains(processName, uninstall.Message);
+                }
+                finally
+                {
+                    running.Kill();
+                    running.WaitForExit();
+                    Directory.Delete(folder, true);
+                }
+            }
+        }
+    }
+}
