@@ -16,10 +16,10 @@ namespace Sellezo.MelvaRio.PlugIns.Tests
         {
             string processName = (string)typeof(CustomAction)
                 .GetField("PyroMarkProcessName", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            CustomAction action = new CustomAction();
+            UninstallingAction action = new UninstallingAction();
 
             action.Install(new Hashtable());
-            action.Uninstall(new Hashtable());
+            action.BeforeUninstall(new Hashtable());
 
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -29,9 +29,14 @@ namespace Sellezo.MelvaRio.PlugIns.Tests
             {
                 try
                 {
+                    for (int i = 0; i < 50 && Process.GetProcessesByName(processName).Length == 0; i++)
+                    {
+                        System.Threading.Thread.Sleep(100);
+                    }
+
                     InstallException install = Assert.Throws<InstallException>(() => action.Install(new Hashtable()));
                     Assert.Contains(processName, install.Message);
-                    InstallException uninstall = Assert.Throws<InstallException>(() => action.Uninstall(new Hashtable()));
+                    InstallException uninstall = Assert.Throws<InstallException>(() => action.BeforeUninstall(new Hashtable()));
                     Assert.Contains(processName, uninstall.Message);
                 }
                 finally
@@ -40,6 +45,18 @@ namespace Sellezo.MelvaRio.PlugIns.Tests
                     running.WaitForExit();
                     Directory.Delete(folder, true);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Mono's Installer.Uninstall does not call OnBeforeUninstall; its installutil calls that
+        /// step itself, and so does this test.
+        /// </summary>
+        private class UninstallingAction : CustomAction
+        {
+            public void BeforeUninstall(IDictionary savedState)
+            {
+                OnBeforeUninstall(savedState);
             }
         }
     }

@@ -11,7 +11,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.EGFR
         public LOD(decimal lodValue)
         {
             LodValue = lodValue;
-            // Multiplied by 100 and rounded to one decimal place, so 0.0125 gives "1.3 % units"
+            // Multiplied by 100 and rounded to one decimal place, so 0.0125 gives "1.2 % units"
             // (decimal rounding is to even by default).
             Description = System.Math.Round(lodValue * 100, 1) + " % units";
             IsDefaultLOD = false;

@@ -246,7 +246,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisMethods.EGFR
             {
                 // This is built the same way as CompressionCurves: exactly 7 stored values are
                 // needed, otherwise the result is null.
-                List<double> tempErrorToleranceCurves = AQApplicationScopedParameters.Value.LowerPeakErrorToleranceCurves;
+                List<double> tempErrorToleranceCurves = EGFRApplicationScopedParameters.Value.LowerPeakErrorToleranceCurves;
 
                 if ( tempErrorToleranceCurves != null && tempErrorToleranceCurves.Count == 7)
                 {
@@ -273,7 +273,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisMethods.EGFR
             {
                 // This follows the same 7-value rule as the lower tolerance curve; the two curves
                 // are read from separate settings and can differ.
-                List<double> tempErrorToleranceCurves = AQApplicationScopedParameters.Value.HigherPeakErrorToleranceCurves;
+                List<double> tempErrorToleranceCurves = EGFRApplicationScopedParameters.Value.HigherPeakErrorToleranceCurves;
 
                 if ( tempErrorToleranceCurves != null && tempErrorToleranceCurves.Count == 7)
                 {
