@@ -77,7 +77,6 @@ namespace Sellezo.MelvaRio.PlugIns.Tests
             IEGFRAnalysisResult result = probe.Analyze(Run("codon719.xml"), 1).GetAnalysisResult(0);
 
             R[] types = probe.Types(result);
-            Assert.True(false, string.Join(",", types) + "/" + string.Join(",", probe.Regions(result, types)) + "/" + result.GetDispensationOrder());
             Assert.Equal(new[] { Out, Out, Out, In, In, In, In, In, In, In, In, In }, types);
             Assert.Equal(new[] { 0, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1 }, probe.Regions(result, types));
             Assert.Equal(new[] { 0, 0, -1, 1, 2, 3, 3, -1, 4, 4, 4, 4 },
@@ -109,7 +108,7 @@ namespace Sellezo.MelvaRio.PlugIns.Tests
 
         private static RunFile Run(string example)
         {
-            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            string folder = Path.GetDirectoryName(typeof(ReportTests).Assembly.Location);
             while (!Directory.Exists(Path.Combine(folder, "stubs", "examples")))
             {
                 folder = Path.GetDirectoryName(folder);

@@ -14,6 +14,11 @@ namespace Sellezo.MelvaRio.Host
     /// </summary>
     public class RunWell : IWellData, IRunDataProvider
     {
+        // The lists of the file, read once; callers get copies.
+        private int[] moments;
+        private int[] timestamps;
+        private double[] intensities;
+
         /// <summary>The well's number.</summary>
         [XmlAttribute]
         public int Id { get; set; }
@@ -61,7 +66,7 @@ namespace Sellezo.MelvaRio.Host
         /// <summary>The moments of the whole order.</summary>
         public int[] GetDispensationMoments()
         {
-            return Numbers(DispensationMomentsText).Select(d => (int)d).ToArray();
+            return (int[])DispMoments.Clone();
         }
 
         /// <summary>The moments of the letters other than E and S.</summary>
@@ -74,34 +79,34 @@ namespace Sellezo.MelvaRio.Host
         /// <summary>The light trace.</summary>
         public double[] GetInstensities()
         {
-            return Numbers(IntensitiesText);
+            return (double[])Intensities.Clone();
         }
 
         /// <summary>The times of the trace's samples.</summary>
         public int[] GetIntensityTimestamps()
         {
-            return Numbers(TimestampsText).Select(d => (int)d).ToArray();
+            return (int[])TimeStamps.Clone();
         }
 
         /// <summary>The trace, for the analysis steps.</summary>
         [XmlIgnore]
         public double[] Intensities
         {
-            get { return GetInstensities(); }
+            get { return intensities ?? (intensities = Numbers(IntensitiesText)); }
         }
 
         /// <summary>The sample times, for the analysis steps.</summary>
         [XmlIgnore]
         public int[] TimeStamps
         {
-            get { return GetIntensityTimestamps(); }
+            get { return timestamps ?? (timestamps = Numbers(TimestampsText).Select(d => (int)d).ToArray()); }
         }
 
         /// <summary>The moments of the whole order, for the analysis steps.</summary>
         [XmlIgnore]
         public int[] DispMoments
         {
-            get { return GetDispensationMoments(); }
+            get { return moments ?? (moments = Numbers(DispensationMomentsText).Select(d => (int)d).ToArray()); }
         }
 
         /// <summary>The whole order, for the analysis steps.</summary>

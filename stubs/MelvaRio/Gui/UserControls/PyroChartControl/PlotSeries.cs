@@ -13,7 +13,7 @@ namespace Sellezo.MelvaRio.Gui.UserControls.PyroChartControl
         /// Creates a series drawn in a colour.
         /// </summary>
         /// <param name="color">The colour.</param>
-        public PlotSeries(Color color)
+        internal PlotSeries(Color color)
         {
             Color = color;
             Width = 1;
