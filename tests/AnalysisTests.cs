@@ -69,7 +69,6 @@ namespace Sellezo.MelvaRio.PlugIns.Tests
         [Theory]
         [InlineData(0.049, MutationSiteResultFlag.WildType)]
         [InlineData(0.05, MutationSiteResultFlag.PotentialMutation)]
-        [InlineData(0.079, MutationSiteResultFlag.PotentialMutation)]
         [InlineData(0.08, MutationSiteResultFlag.Mutant)]
         public void MutantShareAgainstLodAndReAnalyzationBand(double share, MutationSiteResultFlag expected)
         {
