@@ -64,6 +64,39 @@ namespace Sellezo.MelvaRio.PlugIns.Tests
             Assert.Equal(new[] { "AT", "GTC" }, new[] { regions[0].DispensationOrder, regions[1].DispensationOrder });
             Assert.Equal("GG/CC", regions[1].Sequence.ToString());
             Assert.Equal(new[] { "G 2 0 1", "C 1 0 2" }, Alternatives(regions[1]));
+
+            // A conversion control dispensed in phase follows the constant region buffered before it.
+            regions = new EGFRTheoreticalHistogram("G/A/TGCTCCGGTGCGTTCGGCAC", "ATGTCACTCGTG", 'C').Regions;
+            Assert.Equal(new[] { "ATG", "TCA", "C" }, regions.Take(3).Select(r => r.DispensationOrder));
+
+            Assert.Throws<AnalysisException>(() => new EGFRTheoreticalHistogram("TTTTC/GCAAATA", "CCTGCGCATAGC"));
+        }
+
+        [Fact]
+        public void EmptyPyrogramGivesEachMutationAResultWithoutSiteResult()
+        {
+            EGFRAnalysisMethodResult result = new EGFRAnalysisMethodResult();
+            new EGFRAnalysisMethod(new Version(2, 0, 8)).Run(new EGFRAnalysisMethodInData(new double[0], new int[0], new int[0], "ATGTCACTCGTG",
+                new EGFRCodon719AssaySetup()), new EGFRAnalysisMethodParameters(), result);
+
+            Assert.Equal(new[] { "Codon 719", "Codon 719" }, result.AnalysisResults.Select(r => r.MutationName));
+            Assert.All(result.AnalysisResults, r => Assert.Null(r.GetMutationSiteResult()));
+            Assert.Null(result.AnalysisResults[0].GetDispensationOrder());
+        }
+
+        [Fact]
+        public void ConstantSumStretchesLeaveOutPairsThatNoAlternativeIncorporates()
+        {
+            EGFRExon19AssaySetup setup = new EGFRExon19AssaySetup();
+            string sequence = setup.MutationsAndSequencesToAnalyze.Keys.First();
+            OutOfPhaseRegion region = (OutOfPhaseRegion)new EGFRTheoreticalHistogram(sequence, setup.DispensationOrder).Regions[1];
+            EGFRAnalysisResult result = (EGFRAnalysisResult)Analyze("19", setup).AnalysisResults[0];
+
+            List<double> indexes = ScaleProbe.Stretches(result.PeakCharacterisationAnalysisResult.SignalValues
+                .GetRange(region.GetDispensationStartPosition(), region.Length), region);
+
+            Assert.NotEmpty(indexes);
+            Assert.DoesNotContain(indexes, double.IsNaN);
         }
 
         [Theory]
@@ -121,6 +154,19 @@ namespace Sellezo.MelvaRio.PlugIns.Tests
             return region.TheoreticalAlternatives
                 .Select(a => a.VariablePositions + string.Concat(Enumerable.Range(0, a.Length).Select(i => " " + a[i])))
                 .ToArray();
+        }
+
+        /// <summary>
+        /// Opens the constant-sum stretch search that the scale step keeps protected.
+        /// </summary>
+        private sealed class ScaleProbe : EGFRComputeScaleAndDropOffAnalysis
+        {
+            public static List<double> Stretches(Histogram measured, OutOfPhaseRegion region)
+            {
+                List<double> measuredSums, theoreticalSums, indexes;
+                FindConstantSumStretch(measured, region, out measuredSums, out theoreticalSums, out indexes);
+                return indexes;
+            }
         }
 
         /// <summary>

@@ -50,6 +50,21 @@ namespace Sellezo.MelvaRio.PlugIns.Tests
             Assert.Equal(3, Regex.Matches(html, "<tr>").Count);
             Assert.Matches(@"<tr><td>A2</td><td>Mutation Site</td>.*<td>[0-9.]+\*</td>", html);
             Assert.Contains("<tr><td>A1</td>", html);
+
+            StringWriter errors = new StringWriter();
+            TextWriter standardError = Console.Error;
+            Console.SetError(errors);
+            try
+            {
+                Program.RunReport(new EGFRAnalysisResultReport(new EGFRCodon719AssaySetup(), "Results", "Frequencies"), Run("codon719.xml"),
+                    Path.Combine(Temp(""), "results.pdf"));
+            }
+            finally
+            {
+                Console.SetError(standardError);
+            }
+
+            Assert.Contains("Error when generating report", errors.ToString());
         }
 
         [Fact]

@@ -147,7 +147,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR.Codon719
                 myList.Add("GCCTCCGGTGCGTTCGGCAC", "GGC>GCC");
                 try
                 {
-                    IDictionary d = (IDictionary)ConfigurationManager.GetSection("applicationSettings/EGFR/S2ACodon719");
+                    IDictionary d = (IDictionary)ConfigurationManager.GetSection("applicationSettings/EGFR/CodonChangesCodon719");
                     myList = DefaultDictionaryHandler.GetS2AValues(myList, d);
                 }
                 catch { }
@@ -166,7 +166,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR.Codon719
                 // try to get from the file first;  input file contents overide defaults given above 
                 try
                 {
-                    IDictionary d = (IDictionary)ConfigurationManager.GetSection("applicationSettings/EGFR/S2ACodon719");
+                    IDictionary d = (IDictionary)ConfigurationManager.GetSection("applicationSettings/EGFR/AASubstitutionsCodon719");
                     myList = DefaultDictionaryHandler.GetS2AValues(myList, d);
                 }
                 catch { }

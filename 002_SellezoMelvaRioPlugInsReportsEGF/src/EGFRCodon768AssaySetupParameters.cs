@@ -28,18 +28,18 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR.Codon768
 				if (_value == null)
 				{
 					System.Threading.Monitor.Enter(_syncObject);
-					if (_value == null)
+					// Exit is in a finally block, so the lock is released even if the
+					// constructor throws or another thread has already created the instance.
+					try
 					{
-						// Exit is in a finally block, so the lock is released even if the
-						// constructor throws.
-						try
+						if (_value == null)
 						{
 							_value = new EGFRCodon768AssaySetupParameters();
 						}
-						finally
-						{
-							System.Threading.Monitor.Exit(_syncObject);
-						}
+					}
+					finally
+					{
+						System.Threading.Monitor.Exit(_syncObject);
 					}
 				}
 				return _value;
@@ -121,7 +121,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR.Codon768
 				// built-in default as the result.
 				try
 				{
-					IDictionary rawVals = (IDictionary)ConfigurationManager.GetSection("applicationSettings/EGFR/NormalizationPeaksCodon768");
+					IDictionary rawVals = (IDictionary)ConfigurationManager.GetSection("applicationSettings/EGFR/S2ACodon768");
 					retVal = DefaultDictionaryHandler.GetS2AValues(retVal, rawVals);
 				}
 				catch
@@ -141,7 +141,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR.Codon768
 				retVal.Add("CATCGTG", "S768I");
 				try
 				{
-					IDictionary rawVals = (IDictionary)ConfigurationManager.GetSection("applicationSettings/EGFR/S2ACodon719");
+					IDictionary rawVals = (IDictionary)ConfigurationManager.GetSection("applicationSettings/EGFR/AASubstitutionsCodon768");
 					retVal = DefaultDictionaryHandler.GetS2AValues(retVal, rawVals);
 				}
 				catch
@@ -160,7 +160,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR.Codon768
 				retVal.Add("CATCGTG", "AGC>ATC");
 				try
 				{
-					IDictionary rawVals = (IDictionary)ConfigurationManager.GetSection("applicationSettings/EGFR/S2ACodon719");
+					IDictionary rawVals = (IDictionary)ConfigurationManager.GetSection("applicationSettings/EGFR/CodonChangesCodon768");
 					retVal = DefaultDictionaryHandler.GetS2AValues(retVal, rawVals);
 				}
 				catch

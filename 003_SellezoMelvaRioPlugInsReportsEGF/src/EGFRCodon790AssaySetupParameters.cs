@@ -9,10 +9,10 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR.Codon790
 	{
 		private const string _groupMutations = "applicationSettings/EGFR/S2ACodon790";
 		/// <summary>
-		/// Amino acid substitutions and codon changes both read this one section, so an override
-		/// there applies to both dictionaries.
+		/// Amino acid substitutions and codon changes each read their own section.
 		/// </summary>
-		private const string _groupSequences = "applicationSettings/EGFR/S2ACodon719";
+		private const string _groupSequences = "applicationSettings/EGFR/AASubstitutionsCodon790";
+		private const string _groupCodonChanges = "applicationSettings/EGFR/CodonChangesCodon790";
 		private const string _groupLods = "applicationSettings/EGFR/LODCodon790";
         
 		/// <summary>
@@ -70,7 +70,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR.Codon790
 
                 try
                 {
-                    var collection = (System.Collections.IDictionary)ConfigurationManager.GetSection(_groupSequences);
+                    var collection = (System.Collections.IDictionary)ConfigurationManager.GetSection(_groupCodonChanges);
                     dictionary = DefaultDictionaryHandler.GetS2AValues(dictionary, collection);
                 }
                 catch { }

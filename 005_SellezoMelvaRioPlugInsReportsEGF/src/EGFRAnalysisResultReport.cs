@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Windows.Forms;
 using Sellezo.MelvaRio.Analysis.AnalysisMethods.AQAnalysis;
 using Sellezo.MelvaRio.Analysis.AnalysisSteps.AQAnalysis;
 using Sellezo.MelvaRio.Exceptions;
 using Sellezo.MelvaRio.Gui.Base.Reports;
+using Sellezo.MelvaRio.Gui.Utils;
 using Sellezo.MelvaRio.Interfaces;
 using Sellezo.MelvaRio.PlugIns.Analysis.AnalysisMethods.EGFR;
 using Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR;
@@ -43,8 +45,8 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
         /// <param name="path">The MelvaRio Run Data path. The extension of the provided path is changed to .html.</param>
         public override void GeneratePdfReport(IRunData run, string path)
         {
-            // No exception of any type leaves this method, so a failure ends generation without an
-            // error reaching the caller, and possibly without a file.
+            // No exception of any type leaves this method; a failure that ends generation without a
+            // file is shown to the user.
             try
             {
                 var reportHost = Host as IPlugInReportHost;
@@ -67,7 +69,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                         var runName = !String.IsNullOrEmpty(run.PlateID) ? run.PlateID : String.Empty;
                         {
                             var f = Format;
-                            // This heading-only content is kept only if
+                            // This heading-only content is kept, followed by the error, only if
                             // GenerateAnalysisResultReport throws a MelvaRioException. On success
                             // it is replaced, not prepended to.
                             var resultReportContent = f.H1_start + Name + @", Run: " + runName + f.H1_end + f.NewLine;
@@ -76,8 +78,9 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                             {
                                 resultReportContent = GenerateAnalysisResultReport(runName, analysisResults, f);
                             }
-                            catch (MelvaRioException)
+                            catch (MelvaRioException exception)
                             {
+                                resultReportContent += "Error in EGFR analysis: " + exception.Message + f.NewLine;
                             }
 
                             // "Run1.dat" becomes "Run1.html". Any existing file at that path is
@@ -87,13 +90,15 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                             File.WriteAllText(reportPath, resultReportContent, Encoding.Unicode);
                         }
                     }
-                    catch (MelvaRioException)
+                    catch (MelvaRioException exception)
                     {
+                        MelvaRioMessageBox.Show("Error in EGFR analysis: " + exception.Message, "Generate Report", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                MelvaRioMessageBox.Show("Error when generating report: " + exception.Message, "Generate Report", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

@@ -950,6 +950,8 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                 // box is filled.
                 histogramIronText.ScaleToFit(400, 80);
                 document.Add(histogramIronText);
+                histogramImage.Dispose();
+                histogramStream.Dispose();
             }
         }
 
@@ -1048,6 +1050,8 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                     iTextSharp.text.Image histogramIronText = GetPdfImage(histogramImage, System.Drawing.Imaging.ImageFormat.Png);
                     histogramIronText.ScaleToFit(plotLength, plotHeight);
                     document.Add(histogramIronText);
+                    histogramImage.Dispose();
+                    histogramStream.Dispose();
                 }
             }
         }
@@ -1151,6 +1155,8 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
             iTextSharp.text.Image pyrogramIronText = GetPdfImage(pyrogramImage, System.Drawing.Imaging.ImageFormat.Png);
             pyrogramIronText.ScaleToFit(plotLength, plotHeight);
             document.Add(pyrogramIronText);
+            pyrogramImage.Dispose();
+            stream.Dispose();
         }
 
         protected static void RemoveAbundantDispensations(ref double[] intensities, ref int[] timestamps, 

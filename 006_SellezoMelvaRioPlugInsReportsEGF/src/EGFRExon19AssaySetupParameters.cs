@@ -35,20 +35,18 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR.Exon19
                 {
                     Monitor.Enter(_syncObject);
 
-                    if (_value == null)
+                    try
                     {
-                        try
+                        if (_value == null)
                         {
                             _value = new EGFRExon19AssaySetupParameters();
                         }
-                        finally
-                        {
-                            // The lock is released in finally, so a constructor that throws does
-                            // not leave the monitor held. Because Enter sits outside the try and
-                            // Exit is reached only inside the inner if, this finally is the one
-                            // place that exits the monitor.
-                            Monitor.Exit(_syncObject);
-                        }
+                    }
+                    finally
+                    {
+                        // The lock is released in finally, so neither a constructor that throws
+                        // nor an instance made by another thread meanwhile leaves the monitor held.
+                        Monitor.Exit(_syncObject);
                     }
                 }
           
@@ -286,11 +284,10 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR.Exon19
                 codchg.Add("TATCAAAATATCTCCGAAAGCCAACAAGGAAATCCTC", "2235_2252>AAT");
                 codchg.Add("TATCAAGGAGCAATCTCCGAAAGCCAACAAGGAAATCCTC", "2238_2252>GCA");
 
-                // Overrides come from the AASubstitutionsExon19 section, the same section that
-                // AminoAcidSubstitutions reads.
+                // Overrides come from the CodonChangesExon19 section.
                 try
                 {
-                    IDictionary s2aDict = (IDictionary)System.Configuration.ConfigurationManager.GetSection("applicationSettings/EGFR/AASubstitutionsExon19");
+                    IDictionary s2aDict = (IDictionary)System.Configuration.ConfigurationManager.GetSection("applicationSettings/EGFR/CodonChangesExon19");
                     codchg = DefaultDictionaryHandler.GetS2AValues(codchg, s2aDict);
                 }
                 catch{}	

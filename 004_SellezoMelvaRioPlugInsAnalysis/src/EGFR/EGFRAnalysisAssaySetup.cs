@@ -37,8 +37,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.EGFR
 			QualityPeaks = assaySetup.QualityPeaks;
 			MutationSiteIdx = assaySetup.MutationSiteIdx;
 			ControlSiteIdx = assaySetup.ControlSiteIdx;
-			// ControlSiteLimit is not part of the copied values and keeps its default of zero
-			// here.
+			ControlSiteLimit = assaySetup.ControlSiteLimit;
 			NonspecificSignalSubtraction = assaySetup.NonspecificSignalSubtraction;
 		}
 

@@ -222,8 +222,9 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.Structures
             {
 
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                throw new AnalysisException(e.Message);
             }
         }
 
@@ -330,8 +331,6 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.Structures
                         {
                             return false;
                         }
-                        AddRegion(SequenceRegion.CreateRegion(tmp, nucleotide.ToString(), RegionType.BisulfiteConversionControl, true));
-
                         // Constant dispensations buffered before the control are closed off first,
                         // ending at the position before this dispensation.
                         if (!String.IsNullOrEmpty(dispensations))
@@ -344,6 +343,8 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.Structures
                                 AddRegion(SequenceRegion.CreateRegion(sequence, dispensations, RegionType.ConstantPeak, true));
                             }
                         }
+
+                        AddRegion(SequenceRegion.CreateRegion(tmp, nucleotide.ToString(), RegionType.BisulfiteConversionControl, true));
 
                         regionStart = tmp_sequenceToAnalyzeAlleles.GetNextPosition(combinations.LastInPhasePosition);
                         dispensations = String.Empty;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Text;
 using Sellezo.MelvaRio.Analysis.Structures;
 
@@ -10,8 +11,8 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.Utils
     public static class EGFRUtils
     {
         /// <summary>
-        /// Filled lazily on first conversion and kept for the process lifetime; the fill has no
-        /// locking.
+        /// Filled lazily on first conversion and kept for the process lifetime; the conversion is
+        /// synchronized, so no caller sees the table before it is filled.
         /// </summary>
         private static Dictionary<string, string> codonsToAminoAcids; 
     
@@ -173,6 +174,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.Utils
         /// </summary>
         /// <param name="codon">Codon to convert</param>
         /// <returns>Amino acid</returns>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static string ConvertCodonToAminoAcid(string codon)
         {
             // Keys use T rather than U, so only DNA codons in uppercase match.

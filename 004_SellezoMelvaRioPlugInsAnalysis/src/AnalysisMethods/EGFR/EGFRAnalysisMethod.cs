@@ -244,7 +244,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisMethods.EGFR
 
             try
             {
-                // Empty measured data gives null instead of a result.
+                // Empty measured data gives a result without step results.
                 if ((inData.DispMoments.Length > 0) &&
                     (inData.DispOrder.Length > 0) &&
                     (inData.Intensities.Length > 0) &&
@@ -319,8 +319,8 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisMethods.EGFR
                 }
                 else
                 {
-                    // We have an empty rundata (very unlikely)
-                    return null;
+                    // We have an empty rundata (very unlikely): the result keeps no step results
+                    return res;
                 }
 
             }

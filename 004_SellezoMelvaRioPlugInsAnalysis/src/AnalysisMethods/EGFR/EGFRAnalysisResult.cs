@@ -201,16 +201,16 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisMethods.EGFR
         /// </summary>
         public string GetSequenceToAnalyze()
         {
-            // This cast throws if the frequency result is not a PolymorphismCalculationResult; if
-            // it is null, the access throws too.
-            return ((PolymorphismCalculationResult)FrequencyCalculationResult).TheoreticalHistogram.GetRepresentation();
+            // This cast throws if the frequency result is not a PolymorphismCalculationResult; a
+            // result without a frequency step (empty measured data, failed step) gives null.
+            return FrequencyCalculationResult == null ? null : ((PolymorphismCalculationResult)FrequencyCalculationResult).TheoreticalHistogram.GetRepresentation();
         }
         /// <summary>
         /// Gets the sequence to be analyzed in dispensation order
         /// </summary>
         public string GetDispensationOrder()
         {
-            return ((PolymorphismCalculationResult)FrequencyCalculationResult).TheoreticalHistogram.GetDispensationOrder();
+            return FrequencyCalculationResult == null ? null : ((PolymorphismCalculationResult)FrequencyCalculationResult).TheoreticalHistogram.GetDispensationOrder();
 
         }
 

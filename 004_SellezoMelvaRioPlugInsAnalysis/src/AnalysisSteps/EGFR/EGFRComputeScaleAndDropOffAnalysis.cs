@@ -237,8 +237,9 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
 							}
 
 							// Only the all-ones selector can use more than two peaks, so pairs are
-							// kept only when every used peak is out of phase.
-							if(allPeaksAreOutOfPhase || nrOfPeaksUsed > 2)
+							// kept only when every used peak is out of phase. A selector of peaks
+							// that no alternative incorporates has no index and is left out.
+							if(nrOfPeaksUsed > 0 && (allPeaksAreOutOfPhase || nrOfPeaksUsed > 2))
 							{
 								// The length compensation is reflected in the peak index
 								peakSumIndexesList.Add(region.GetDispensationStartPosition() + ((peakSumIndex / nrOfPeaksUsed)));
