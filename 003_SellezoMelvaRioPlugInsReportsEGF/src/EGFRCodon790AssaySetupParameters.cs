@@ -11,7 +11,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR.Codon790
 		/// <summary>
 		/// Amino acid substitutions and codon changes each read their own section.
 		/// </summary>
-		private const string _groupSequences = "applicationSettings/EGFR/AASubstitutionsCodon790";
+		private const string _groupAminoAcidSubstitutions = "applicationSettings/EGFR/AASubstitutionsCodon790";
 		private const string _groupCodonChanges = "applicationSettings/EGFR/CodonChangesCodon790";
 		private const string _groupLods = "applicationSettings/EGFR/LODCodon790";
         
@@ -49,7 +49,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR.Codon790
 
                 try
                 {
-		            var collection = (System.Collections.IDictionary)ConfigurationManager.GetSection(_groupSequences);
+		            var collection = (System.Collections.IDictionary)ConfigurationManager.GetSection(_groupAminoAcidSubstitutions);
                     dictionary = DefaultDictionaryHandler.GetS2AValues(dictionary, collection);
                 }
                 catch { }
