@@ -260,7 +260,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisMethods.EGFR
                         // and the measured data and setup from the Pyrogram.
                         var createTheoHistogramInData = new CreateTheoreticalHistogramInData(inData, res.ParseSequenceAnalysisResult.ParsedS2A);
                         // Uses the EGFR-specific histogram step instead of the general one.
-                        res.CreateTheoreticalHistogramResult = EGRFCreateTheoreticalHistogramAnalysis.Calculate(createTheoHistogramInData,
+                        res.CreateTheoreticalHistogramResult = EGFRCreateTheoreticalHistogramAnalysis.Calculate(createTheoHistogramInData,
                                                                                                                parameters.CreateTheoreticalHistogramParameters);
                     }
 

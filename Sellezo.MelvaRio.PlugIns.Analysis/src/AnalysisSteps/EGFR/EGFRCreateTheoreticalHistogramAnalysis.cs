@@ -13,7 +13,7 @@ using Sellezo.MelvaRio.PlugIns.Analysis.Utils;
 
 namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
 {
-    public class EGRFCreateTheoreticalHistogramAnalysis : BaseAnalysisStep
+    public class EGFRCreateTheoreticalHistogramAnalysis : BaseAnalysisStep
 	{
         /// <summary>
         /// The trailing out-of-phase region is cut only after at least this many non-constant
@@ -24,7 +24,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
 		/// <summary>
 		/// Constructor.
 		/// </summary>
-        public EGRFCreateTheoreticalHistogramAnalysis()
+        public EGFRCreateTheoreticalHistogramAnalysis()
             : base() { }
 
         public static CreateTheoreticalHistogramResult Calculate(CreateTheoreticalHistogramInData inData, CreateTheoreticalHistogramParameters parameters)
