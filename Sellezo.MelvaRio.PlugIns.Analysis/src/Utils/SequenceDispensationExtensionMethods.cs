@@ -18,7 +18,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.Utils
         /// <item>-1 = Failed, no theoretical alternatives or not exactly one theoretical alternative with a peak at this position.</item>
         /// </list>
         /// </returns>
-        public static Int32 IsUniqueForTheoreticaAlternative(this SequenceDispensation seqDisp)
+        public static Int32 IsUniqueForTheoreticalAlternative(this SequenceDispensation seqDisp)
         {
             // Returns an index only when exactly one alternative has a positive peak here. Zero
             // matches or two or more both give -1; for example, peaks of [0, 1, 0] give 1, and [1,

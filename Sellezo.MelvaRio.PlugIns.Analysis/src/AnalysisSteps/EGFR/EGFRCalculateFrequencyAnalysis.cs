@@ -187,7 +187,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
                 int cnt = 0;
                 foreach (SequenceDispensation seqDisp in region)
                 {
-                    int uniqueNumber = seqDisp.IsUniqueForTheoreticaAlternative();
+                    int uniqueNumber = seqDisp.IsUniqueForTheoreticalAlternative();
                     // A dispensation counts in the fit if it is unique to the mutant alternative,
                     // or if the second value of its ideal intensity pair is below 2.
                     if ((uniqueNumber == mtAltIndex) || (seqDisp.GetMinMaxIdealIntensity().Value2 < 2))
@@ -333,7 +333,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
                 int cnt = 0;
                 foreach (SequenceDispensation seqDisp in region)
                 {
-                    int uniqueNumber = seqDisp.IsUniqueForTheoreticaAlternative();
+                    int uniqueNumber = seqDisp.IsUniqueForTheoreticalAlternative();
                     if ((uniqueNumber != mtAltIndex))
                     {
                         // -1 marks a position as excluded, and the fit keeps only positions whose

@@ -79,7 +79,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
                     if (!oop[i].IsConstantPeak())
                         count++;
 
-                    int index = oop[i].IsUniqueForTheoreticaAlternative();
+                    int index = oop[i].IsUniqueForTheoreticalAlternative();
 
                     if (index >= 0)
                         if (dict.ContainsKey(index))
