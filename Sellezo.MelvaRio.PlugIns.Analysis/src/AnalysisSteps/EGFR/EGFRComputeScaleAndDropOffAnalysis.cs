@@ -77,7 +77,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
 					{
 						// The stretch search runs only for out-of-phase regions with no scale
 						// peak, so these regions still add scale material.
-						int nrOfScalepeaksInRegion = GetNrOfScalePeakasInRegion(inData, sub);
+						int nrOfScalepeaksInRegion = GetNrOfScalePeaksInRegion(inData, sub);
 						
 						if(nrOfScalepeaksInRegion == 0)
 						{
@@ -136,7 +136,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
 		/// <returns>
 		/// The number of scale peaks in the region
 		/// </returns>
-		private static int GetNrOfScalePeakasInRegion(ComputeScaleAndDropOffInData inData, SequenceRegion region)
+		private static int GetNrOfScalePeaksInRegion(ComputeScaleAndDropOffInData inData, SequenceRegion region)
 		{
 			int nrOfScalePeaks = 0;
 
