@@ -82,13 +82,13 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
             }
             else
             {
-                int regionStartPosition = mutationSiteRegion.Length;
+                int regionLength = mutationSiteRegion.Length;
                 int dispensationStartPosition = mutationSiteRegion.GetDispensationStartPosition();
 
                 // The slice starts at the region's first dispensation and takes the region's
                 // length, so slice index i lines up with the i-th dispensation of the region.
-                Histogram signalToNoiseValues = inData.SignalToNoiseValues.GetRange(dispensationStartPosition, regionStartPosition);
-                Histogram signalValues = inData.SignalValues.GetRange(dispensationStartPosition, regionStartPosition);
+                Histogram signalToNoiseValues = inData.SignalToNoiseValues.GetRange(dispensationStartPosition, regionLength);
+                Histogram signalValues = inData.SignalValues.GetRange(dispensationStartPosition, regionLength);
 
                 // Check if it is analyzable
                 if (!PolymorphismCalculationAnalysis.IsAnalyzable(signalValues, signalToNoiseValues, inData.RealPeaks, mutationSiteRegion, parameters))
@@ -98,21 +98,21 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
                 else
                 {
                     FrequencyResult alleleFrequencyResult;
-                    double scaleFactory = 0.0;
+                    double scaleFactor = 0.0;
                     if (mutationSiteRegion is VariableSumRegion)
                     {
                         // The returned scale is 0.0 whenever the fit could not run, and the
                         // frequency result is then empty, which evaluates to WildType.
-                        scaleFactory = CalculateFrequencyUsingMutationDisps(mutationSiteRegion as VariableSumRegion, signalValues, signalToNoiseValues, inData, parameters, out alleleFrequencyResult);
+                        scaleFactor = CalculateFrequencyUsingMutationDisps(mutationSiteRegion as VariableSumRegion, signalValues, signalToNoiseValues, inData, parameters, out alleleFrequencyResult);
                     }
                     else
                     {
                         // Calculate the frequencies
-                        scaleFactory = CalculateConstantSumAlleleFrequencies(mutationSiteRegion as ConstantSumRegion, signalValues, signalToNoiseValues, parameters, out alleleFrequencyResult);
+                        scaleFactor = CalculateConstantSumAlleleFrequencies(mutationSiteRegion as ConstantSumRegion, signalValues, signalToNoiseValues, parameters, out alleleFrequencyResult);
                     }
 
                     // Evaluate
-                    MutationSiteAnalysisResult mutationSite = EvaluateMutationSite(alleleFrequencyResult, inData, parameters, scaleFactory);
+                    MutationSiteAnalysisResult mutationSite = EvaluateMutationSite(alleleFrequencyResult, inData, parameters, scaleFactor);
 
                     // If the region has no polymorphism, the evaluation is computed but not
                     // attached.

@@ -270,10 +270,10 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
 			// Rows are alternatives and columns are combinations, so the flag array has one entry
 			// per combination.
 			int iAlternatives = peakSums.GetLength(0);
-			int iDispensations = peakSums.GetLength(1);
-			bool[] constantSum = new bool[iDispensations];
+			int iCombinations = peakSums.GetLength(1);
+			bool[] constantSum = new bool[iCombinations];
 
-			for(int i = 0; i < iDispensations; i++)
+			for(int i = 0; i < iCombinations; i++)
 			{
 				double peaksum0 = peakSums[0, i];
 				double peaksumi = 0;
