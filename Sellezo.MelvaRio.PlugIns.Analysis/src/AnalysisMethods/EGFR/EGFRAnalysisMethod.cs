@@ -185,11 +185,11 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisMethods.EGFR
         /// <summary>
         /// Reset the setup to conform with the mutation to analzye
         /// </summary>
-        /// <param name="wiltType">The wild type</param>
+        /// <param name="wildType">The wild type</param>
         /// <param name="s2a">The mutation to analyze</param>
         /// <param name="lod">The limit of detection</param>
         /// <param name="setup">the current setup </param>
-        protected static void SetCurrentSetup(string wiltType, Sequence s2a, Dictionary<string, LOD> lod, ref  EGFRAnalysisAssaySetup setup)
+        protected static void SetCurrentSetup(string wildType, Sequence s2a, Dictionary<string, LOD> lod, ref  EGFRAnalysisAssaySetup setup)
         {
             
             StringBuilder preMut = new StringBuilder(); 
@@ -221,7 +221,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisMethods.EGFR
                     // The allele whose full sequence equals the wild type becomes the wild type;
                     // every other allele must have its full sequence as a key in lod, or the
                     // lookup throws.
-                    if (analyzeMut.Equals(wiltType))
+                    if (analyzeMut.Equals(wildType))
                         setup.WildType = mut;
                     else
                         setup.LimitOfDetection.Add(mut, lod[analyzeMut]);

@@ -52,7 +52,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
 
             /* quality analysis */
 
-            Quality previuosRefPatterQuality = Quality.None;
+            Quality previousRefPatternQuality = Quality.None;
 
             // The "as" cast leaves the region null when the site is not in an OutOfPhaseRegion,
             // which skips all checks below.
@@ -74,7 +74,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
 
                 // The control site is only assessed when the mutation site region was found; a
                 // control region alone yields no quality at all.
-                CalculateQualityOnSingleRegion(mutationSiteRegion, inData, EGFRParameters, dispErrorPositions, missingPeakPositions, ref previuosRefPatterQuality);
+                CalculateQualityOnSingleRegion(mutationSiteRegion, inData, EGFRParameters, dispErrorPositions, missingPeakPositions, ref previousRefPatternQuality);
 
                 /* CALCULATE QUALITY FOR NON AQ RESULTS LIKE RE-ANALYZE AND MISSING SUBSTRATE PEAKS */
                 CalculateReAnalyzeQuality(mutationSiteRegion, EGFRParameters);
@@ -85,7 +85,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
                 /* POLYMORPHISM ON CONTROL SITE */
                 if (controlSiteRegion != null)
                 {
-                    CalculateQualityOnSingleRegion(controlSiteRegion, inData, EGFRParameters, dispErrorPositions, missingPeakPositions, ref previuosRefPatterQuality);
+                    CalculateQualityOnSingleRegion(controlSiteRegion, inData, EGFRParameters, dispErrorPositions, missingPeakPositions, ref previousRefPatternQuality);
                 }
             }
         }
@@ -96,7 +96,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
           EGFRCalculateQualityParameters EGFRParameters,
           Int32[] dispErrorPositions,
           bool[] missingPeakPositions,
-          ref Quality previuosRefPatterQuality
+          ref Quality previousRefPatternQuality
           )
         {
             // Get single polymorphism
@@ -125,15 +125,15 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
                 VariablePositionCalculateQualityAnalysis.CalculateInitialSubstratePeakHeightForVarPos(inData, EGFRParameters, polyOfTheRegion);
 
                 // Save preceeding reference pattern's quality
-                Quality variablePolyRefPatterQuality;
-                Quality variablePolyPreRefPatterQuality;
+                Quality variablePolyRefPatternQuality;
+                Quality variablePolyPreRefPatternQuality;
 
-                VariablePositionCalculateQualityAnalysis.CalculateQualityWindowQuality(inData, polyOfTheRegion, variableRegion, missingPeakPositions, previuosRefPatterQuality, EGFRParameters, out variablePolyPreRefPatterQuality, out variablePolyRefPatterQuality);
+                VariablePositionCalculateQualityAnalysis.CalculateQualityWindowQuality(inData, polyOfTheRegion, variableRegion, missingPeakPositions, previousRefPatternQuality, EGFRParameters, out variablePolyPreRefPatternQuality, out variablePolyRefPatternQuality);
 
                 // The reference pattern quality is carried by ref into the next region's call, so
                 // the mutation site must be processed before the control site for the control site
                 // to see it.
-                previuosRefPatterQuality = variablePolyRefPatterQuality;
+                previousRefPatternQuality = variablePolyRefPatternQuality;
 
                 VariablePositionCalculateQualityAnalysis.CalculatePreceedingPeaksQuality(inData, polyOfTheRegion, variableRegion, dispErrorPositions, missingPeakPositions, EGFRParameters);
 
@@ -181,10 +181,10 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisSteps.EGFR
             {
                  // the average scale factor is reflecting the eventual distortion after normalization
                  // which is representing the signal to noise ratio
-                double avarageScaleFactorInRegion = snpRegion.GetAverageScaleFactor();
+                double averageScaleFactorInRegion = snpRegion.GetAverageScaleFactor();
 
                 // dividing the average scale factor with real peak level we get a well scaled signal to noise indicator
-                double signalToNoiseIndicator = avarageScaleFactorInRegion / realPeakLevel;
+                double signalToNoiseIndicator = averageScaleFactorInRegion / realPeakLevel;
 
                 // Both branches record the same warning; when the ratio is to be ignored, a
                 // throw-away quality replaces the caller's bestNotAllowedQuality so it is not

@@ -122,16 +122,16 @@ namespace Sellezo.MelvaRio.Analysis.AnalysisSteps.VariablePositionCalculateQuali
         /// The quality window of the region: the number of present reference (quality) peaks among
         /// the quality peaks after it (and, where the run ends first, the nearest before it),
         /// against the reference peak limits (lower is worse).
-        /// <paramref name="variablePolyPreRefPatterQuality"/> gives back
-        /// <paramref name="previousRefPatternQuality"/>; <paramref name="variablePolyRefPatterQuality"/>
+        /// <paramref name="variablePolyPreRefPatternQuality"/> gives back
+        /// <paramref name="previousRefPatternQuality"/>; <paramref name="variablePolyRefPatternQuality"/>
         /// the quality of this window.
         /// </summary>
         public static void CalculateQualityWindowQuality(AQCalculateQualityInData inData, Polymorphism polymorphism, OutOfPhaseRegion region,
             bool[] missingPeakPositions, Quality previousRefPatternQuality, AQCalculateQualityParameters parameters,
-            out Quality variablePolyPreRefPatterQuality, out Quality variablePolyRefPatterQuality)
+            out Quality variablePolyPreRefPatternQuality, out Quality variablePolyRefPatternQuality)
         {
-            variablePolyPreRefPatterQuality = previousRefPatternQuality;
-            variablePolyRefPatterQuality = Quality.Complete;
+            variablePolyPreRefPatternQuality = previousRefPatternQuality;
+            variablePolyRefPatternQuality = Quality.Complete;
             bool[] qualityPeaks = inData.QualityPeaks;
             if (polymorphism == null || polymorphism.AnalysisResult == null || region == null || qualityPeaks == null)
             {
@@ -153,7 +153,7 @@ namespace Sellezo.MelvaRio.Analysis.AnalysisSteps.VariablePositionCalculateQuali
                 CountQualityPeak(qualityPeaks, missingPeakPositions, i, ref seen, ref present);
             }
 
-            variablePolyRefPatterQuality = polymorphism.AnalysisResult.Quality.AddWarningAtPosition(present, parameters.NrOfReferencePeaksLimits,
+            variablePolyRefPatternQuality = polymorphism.AnalysisResult.Quality.AddWarningAtPosition(present, parameters.NrOfReferencePeaksLimits,
                 "Uncertain: few reference peaks after the variable region.", "Failed: no reference peaks after the variable region.",
                 WarningSeverity.MINOR, WarningType.TECHNICAL, false, false, parameters.SaveIgnoredWarnings);
         }
