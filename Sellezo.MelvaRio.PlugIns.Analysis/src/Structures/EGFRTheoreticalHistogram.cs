@@ -138,7 +138,6 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.Structures
                         prevInPhasePos = combinations.LastInPhasePosition;
                         dispensationFinished = combinations.Dispensate(nucleotide, out inDispensationFinished);
                         combinations.Compress();
-                        int counter = combinations.Alleles.Count;
 
                         // Transition from in phase to out of phase: the constant region collected
                         // so far is closed at the last in-phase position, and the buffer restarts
@@ -319,9 +318,8 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.Structures
             {
                 if (previousInPhase == true)
                 {
-                    // The char is compared with the control nucleotide through its character code;
-                    // a null control was already returned from above.
-                    if ((Int32)nucleotide == m_bisulfiteControl)
+                    // A null control was already returned from above.
+                    if (nucleotide == m_bisulfiteControl)
                     {
                         Sequence tmp = tmp_sequenceToAnalyze.SubSequence(tmp_sequenceToAnalyzeAlleles.GetNextPosition(prevInPhasePos), combinations.LastInPhasePosition);
 

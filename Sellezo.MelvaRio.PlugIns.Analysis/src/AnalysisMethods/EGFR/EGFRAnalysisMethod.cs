@@ -312,9 +312,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisMethods.EGFR
                     if (res.FrequencyCalculationResult != null && res.MeasureBaseLineAnalysisResult != null && res.PeakCharacterisationAnalysisResult != null && res.ComputeScaleAndDropOffResult != null && res.DetermineUseOfPeaksResult != null)
                     {
                         var calcQualityInData = new EGFRCalculateQualityInData(inData, res.FrequencyCalculationResult.TheoreticalHistogram, res.MeasureBaseLineAnalysisResult, res.PeakCharacterisationAnalysisResult, res.ComputeScaleAndDropOffResult, res.DetermineUseOfPeaksResult, inData.AssaySetup);
-                        // The cast assumes the EGFR quality step returns an AQ quality result; any
-                        // other type throws InvalidCastException.
-                        res.CalculateQualityResult = (AQCalculateQualityResult)EGFRCalculateQualityAnalysis.Calculate(calcQualityInData, parameters.EGFRCalculateQualityParameters);
+                        res.CalculateQualityResult = EGFRCalculateQualityAnalysis.Calculate(calcQualityInData, parameters.EGFRCalculateQualityParameters);
                     }
                 }
                 else

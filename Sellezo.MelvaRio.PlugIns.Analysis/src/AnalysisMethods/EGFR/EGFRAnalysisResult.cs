@@ -151,7 +151,7 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisMethods.EGFR
                 // position counts every region, not only out-of-phase ones. It has to stay in step
                 // with the region index of the histogram from the create step.
                 int position = 0;
-                foreach (SequenceRegion region in ((PolymorphismCalculationResult)FrequencyCalculationResult).TheoreticalHistogram.Regions)
+                foreach (SequenceRegion region in FrequencyCalculationResult.TheoreticalHistogram.Regions)
                 {
                     if (region is OutOfPhaseRegion)
                     {
@@ -201,16 +201,15 @@ namespace Sellezo.MelvaRio.PlugIns.Analysis.AnalysisMethods.EGFR
         /// </summary>
         public string GetSequenceToAnalyze()
         {
-            // This cast throws if the frequency result is not a PolymorphismCalculationResult; a
-            // result without a frequency step (empty measured data, failed step) gives null.
-            return FrequencyCalculationResult == null ? null : ((PolymorphismCalculationResult)FrequencyCalculationResult).TheoreticalHistogram.GetRepresentation();
+            // A result without a frequency step (empty measured data, failed step) gives null.
+            return FrequencyCalculationResult == null ? null : FrequencyCalculationResult.TheoreticalHistogram.GetRepresentation();
         }
         /// <summary>
         /// Gets the sequence to be analyzed in dispensation order
         /// </summary>
         public string GetDispensationOrder()
         {
-            return FrequencyCalculationResult == null ? null : ((PolymorphismCalculationResult)FrequencyCalculationResult).TheoreticalHistogram.GetDispensationOrder();
+            return FrequencyCalculationResult == null ? null : FrequencyCalculationResult.TheoreticalHistogram.GetDispensationOrder();
 
         }
 
