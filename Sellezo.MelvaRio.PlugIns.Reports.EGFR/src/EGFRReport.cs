@@ -215,7 +215,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                 return;
             }
 
-            Color applicationColor = Color.Gray;
+            Color headerColor = Color.Gray;
 
             // Create the doc
             iTextSharp.text.Document document = null;
@@ -319,7 +319,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                         PdfPTable resultsTextTable = GetTextTable("Summary", titleTextFont);
                         document.Add(resultsTextTable);
 
-                        AddOverviewResult(run, applicationColor, document, analysisResults);
+                        AddOverviewResult(run, headerColor, document, analysisResults);
 
                         PdfPTable regionTable = GetTextTable(EGFRWarningMessages.ReferToHandbookNote, textFont_8);
                         document.Add(regionTable);
@@ -393,8 +393,8 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
             // Check for warnings and errors from the run
             IEvent[] events = run.GetEvents();
 
-            Boolean bEvent = false;
             Boolean bError = false;
+            Boolean bWarning = false;
 
             if (events != null)
             {
@@ -402,21 +402,21 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                 {
                     if (tempEvent.Severity == EventSeverity.Error || tempEvent.Severity == EventSeverity.FatalError)
                     {
-                        bEvent = true;
+                        bError = true;
                     }
 
                     if (tempEvent.Severity == EventSeverity.Warning)
                     {
-                        bError = true;
+                        bWarning = true;
                     }
                 }
             }
 
-            if (bEvent)
+            if (bError)
             {
                 warning = EGFRWarningMessages.ErrorsDuringRun;
             }
-            else if (bError)
+            else if (bWarning)
             {
                 warning = EGFRWarningMessages.WarningsDuringRun;
             }
@@ -804,7 +804,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
             // do page breaks.
             int groupCount = 0;
             int failureCount = 0;
-            int plotCols = 2;
+            int detailPageNumber = 2;
 
             foreach (KeyValuePair<int, IEGFRAnalysisMethodResult> hashResult in analysisMethodResults)
             {
@@ -863,14 +863,14 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                         failureCount = 0;
 
                         // A page is forced only when the writer is still on the page number held
-                        // in plotCols. plotCols starts at 2, the first detail page, and moves up
-                        // one per break. If the content has already flowed onto another page, no
+                        // in detailPageNumber, which starts at 2, the first detail page, and moves
+                        // up one per break. If the content has already flowed onto another page, no
                         // page is forced.
-                        if (writer.CurrentPageNumber == plotCols)
+                        if (writer.CurrentPageNumber == detailPageNumber)
                         {
                             document.NewPage();
                         }
-                        plotCols++;
+                        detailPageNumber++;
                     }
                 }
 
@@ -1460,20 +1460,20 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
             warningP.Leading = 10;
 
             // Add warnings and signs
-            bool isFirst = false;
+            bool hasWarnings = false;
             // A line break goes between messages and not before the first.
             foreach (Warning warning in result.Quality.Warnings)
             {
-                if (isFirst)
+                if (hasWarnings)
                 {
                     warningP.Add(Chunk.Newline);
                 }
                 warningP.Add(new Chunk(warning.Message, textFont_8));
-                isFirst = true;
+                hasWarnings = true;
             }
 
             // Null when there are no warnings, so callers skip the Warnings row.
-            return isFirst ? warningP : null;
+            return hasWarnings ? warningP : null;
         }
 
         protected virtual Paragraph WellInfoParagraph(IRun run, int wellID)
