@@ -945,11 +945,11 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                 System.IO.MemoryStream histogramStream = histogram.GetImageStream(1000, 200);
                 histogramStream.Position = 0;
                 System.Drawing.Image histogramImage = System.Drawing.Image.FromStream(histogramStream);
-                iTextSharp.text.Image histogramIronText = GetPdfImage(histogramImage, System.Drawing.Imaging.ImageFormat.Png);
+                iTextSharp.text.Image histogramIText = GetPdfImage(histogramImage, System.Drawing.Imaging.ImageFormat.Png);
                 // The 400 x 80 box has the same 5:1 ratio as the 1000 x 200 render, so the whole
                 // box is filled.
-                histogramIronText.ScaleToFit(400, 80);
-                document.Add(histogramIronText);
+                histogramIText.ScaleToFit(400, 80);
+                document.Add(histogramIText);
                 histogramImage.Dispose();
                 histogramStream.Dispose();
             }
@@ -1047,9 +1047,9 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                     System.IO.MemoryStream histogramStream = histogram.GetImageStream(1000, 200);
                     histogramStream.Position = 0;
                     System.Drawing.Image histogramImage = System.Drawing.Image.FromStream(histogramStream);
-                    iTextSharp.text.Image histogramIronText = GetPdfImage(histogramImage, System.Drawing.Imaging.ImageFormat.Png);
-                    histogramIronText.ScaleToFit(plotLength, plotHeight);
-                    document.Add(histogramIronText);
+                    iTextSharp.text.Image histogramIText = GetPdfImage(histogramImage, System.Drawing.Imaging.ImageFormat.Png);
+                    histogramIText.ScaleToFit(plotLength, plotHeight);
+                    document.Add(histogramIText);
                     histogramImage.Dispose();
                     histogramStream.Dispose();
                 }
@@ -1152,9 +1152,9 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
             stream.Position = 0;
             System.Drawing.Image pyrogramImage = System.Drawing.Image.FromStream(stream);
             
-            iTextSharp.text.Image pyrogramIronText = GetPdfImage(pyrogramImage, System.Drawing.Imaging.ImageFormat.Png);
-            pyrogramIronText.ScaleToFit(plotLength, plotHeight);
-            document.Add(pyrogramIronText);
+            iTextSharp.text.Image pyrogramIText = GetPdfImage(pyrogramImage, System.Drawing.Imaging.ImageFormat.Png);
+            pyrogramIText.ScaleToFit(plotLength, plotHeight);
+            document.Add(pyrogramIText);
             pyrogramImage.Dispose();
             stream.Dispose();
         }
