@@ -50,13 +50,13 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
         /// Creates a new CustomPageEvents, which is used, as the name implies, to perform custom actions on iTextSharp PdfPageEvents.
         /// </summary>
         /// <param name="header">Header to the report.</param>
-        /// <param name="plugInVerson">The version of the plug-in.</param>
+        /// <param name="plugInVersion">The version of the plug-in.</param>
         /// <param name="applicationVersion">The version of the PyroMark Q24.</param>
-        public CustomPageEvents(string header, string plugInVerson, string applicationVersion)
+        public CustomPageEvents(string header, string plugInVersion, string applicationVersion)
         {
             // Null or empty values leave the header field empty.
             Header = header;
-            PlugInVersion = plugInVerson;
+            PlugInVersion = plugInVersion;
             ApplicationVersion = applicationVersion;
         }
 

@@ -1071,15 +1071,15 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                 int[] timestamps = run.GetWellData(wellNr).GetIntensityTimestamps();
                 double[] baseLine = run.GetBaseLineOffsets(wellNr);
                 int[] dispensationMoments = run.GetWellData(wellNr).GetDispensationMoments();
-                int[] dispensationMomentsWtihoutES = run.GetWellData(wellNr).GetDispensationMomentsWithoutES();
-                int[] momentIndices = AnalysisUtils.GetDispIndices(dispensationMomentsWtihoutES, timestamps);
+                int[] dispensationMomentsWithoutES = run.GetWellData(wellNr).GetDispensationMomentsWithoutES();
+                int[] momentIndices = AnalysisUtils.GetDispIndices(dispensationMomentsWithoutES, timestamps);
                 double[] peakHeight = run.GetSignalValues(wellNr);
                 
                 // Without dispensation moments the plot is left empty, but its image is still
                 // rendered and added below.
                 if (dispensationMoments.Length > 0)
                 {
-                    pyrogram.SetBaseLine(dispensationMomentsWtihoutES, baseLine);
+                    pyrogram.SetBaseLine(dispensationMomentsWithoutES, baseLine);
                     pyrogram.SetReagents(dispensationMoments, dispensationsWithoutES);
                     pyrogram.SetPeakHeights(peakHeight);
 
@@ -1537,12 +1537,12 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
             // first 4 equal a setup order of 4 matches, and the last 2 moments are then dropped.
             int minDispensationOrderLength = Math.Min(dispensationOrderWithoutEs.Length, AssaySetup.DispensationOrder.Length);
             String dispensationOrderLocal = dispensationOrderWithoutEs.Substring(0, minDispensationOrderLength);
-            String assaySetupDisorder = AssaySetup.DispensationOrder.Substring(0, minDispensationOrderLength);
+            String assaySetupDispensationOrder = AssaySetup.DispensationOrder.Substring(0, minDispensationOrderLength);
 
             int[] dispensationMoments = wellData.GetDispensationMoments();
             int[] dispensationMomentsWithoutES = wellData.GetDispensationMomentsWithoutES();
 
-            if (assaySetupDisorder.Equals(dispensationOrderLocal))
+            if (assaySetupDispensationOrder.Equals(dispensationOrderLocal))
             {
                 // Analysis result exists and have correct dispensation order
 
