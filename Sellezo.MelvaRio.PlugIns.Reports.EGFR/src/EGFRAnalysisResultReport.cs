@@ -135,15 +135,14 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                         {
                             if (eoAnalysisResult.GetMutationSiteResult() != null)
                             {
-                                // Only AQ results supply frequencies, since the site result is
-                                // cast to AQAnalysisResult below.
+                                // Only AQ results supply frequencies.
                                 if (eoAnalysisResult is AQAnalysisMethodResult)
                                 {
                                     var designSetup = new EGFRAnalysisAssaySetup(AssaySetup);
                                     designSetup.WildType = eoAnalysisResult.GetMutationSiteResult().WildTypeSequence;
 
-                                    var resultLists = (AQAnalysisResult)eoAnalysisResult.GetMutationSiteResult();
-                                    var fr = resultLists.FrequencyResult;
+                                    var mutationSiteResult = eoAnalysisResult.GetMutationSiteResult();
+                                    var fr = mutationSiteResult.FrequencyResult;
                                     var resultAllele = string.Empty;
 
                                     foreach (var allele in fr)

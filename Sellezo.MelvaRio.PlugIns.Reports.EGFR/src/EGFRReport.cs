@@ -66,8 +66,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
         {
             // Get the version of the report plugin
             Version thisAssemblyVersion = Assembly.GetExecutingAssembly().GetName().Version;
-            string pdfReportVersion = thisAssemblyVersion.ToString(3);
-            return pdfReportVersion;
+            return thisAssemblyVersion.ToString(3);
         }
 
         /// <summary>
@@ -84,9 +83,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
             }
 
             // Get the application version
-            string abacusVersion = RequiredVersion.ToString(3);
-
-            return abacusVersion;
+            return RequiredVersion.ToString(3);
         }
 
         /// <summary>
@@ -682,7 +679,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
                                     
                                     // The substitution maps are keyed by the allele sequence of
                                     // the mutated variant, taken from the first analysis result.
-                                    String alleleSequence = overallResult.AnalysisResults[0].GetAlleleSequence((mutationSiteAnalysisResult).MutatedSequence);
+                                    String alleleSequence = overallResult.AnalysisResults[0].GetAlleleSequence(mutationSiteAnalysisResult.MutatedSequence);
                                     if (!codonChange)
                                     {
                                         string codonSubst = AssaySetup.CodonChanges[alleleSequence];
@@ -1147,8 +1144,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR
             }
             pyrogram.Title = "";
 
-            System.IO.MemoryStream stream;
-            stream = pyrogram.GetImageStream(1000, 200);
+            System.IO.MemoryStream stream = pyrogram.GetImageStream(1000, 200);
             stream.Position = 0;
             System.Drawing.Image pyrogramImage = System.Drawing.Image.FromStream(stream);
             
