@@ -212,8 +212,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR.Codon768
 			get
 			{
 				Dictionary<string, LOD> retVal = new Dictionary<string, LOD>();
-				decimal lodDecimalVal = 0.05M;
-				retVal.Add("CATCGTG", new LOD(lodDecimalVal));
+				retVal.Add("CATCGTG", new LOD(0.05M));
 
 				try
 				{

@@ -47,7 +47,7 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR.Codon790
 
         public string DispensationOrder
         {
-            get { return (EGFRCodon790AssaySetupParameters.Value.DispensationOrder); }
+            get { return EGFRCodon790AssaySetupParameters.Value.DispensationOrder; }
         }
 
         /// <summary>

@@ -287,8 +287,8 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR.Exon19
                 // Overrides come from the CodonChangesExon19 section.
                 try
                 {
-                    IDictionary s2aDict = (IDictionary)System.Configuration.ConfigurationManager.GetSection("applicationSettings/EGFR/CodonChangesExon19");
-                    codchg = DefaultDictionaryHandler.GetS2AValues(codchg, s2aDict);
+                    IDictionary codonChangesDict = (IDictionary)System.Configuration.ConfigurationManager.GetSection("applicationSettings/EGFR/CodonChangesExon19");
+                    codchg = DefaultDictionaryHandler.GetS2AValues(codchg, codonChangesDict);
                 }
                 catch{}	
         
@@ -330,8 +330,8 @@ namespace Sellezo.MelvaRio.PlugIns.Reports.EGFR.Exon19
 
                 try
                 {
-                    IDictionary s2aDict = (IDictionary)System.Configuration.ConfigurationManager.GetSection("applicationSettings/EGFR/AASubstitutionsExon19");
-                    aachg = DefaultDictionaryHandler.GetS2AValues(aachg, s2aDict);
+                    IDictionary aaSubstitutionsDict = (IDictionary)System.Configuration.ConfigurationManager.GetSection("applicationSettings/EGFR/AASubstitutionsExon19");
+                    aachg = DefaultDictionaryHandler.GetS2AValues(aachg, aaSubstitutionsDict);
                 }
                 catch{}	
         
